@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class URLButton : MonoBehaviour {
+	string bundle;
+	string companyName;
+
+	void Awake() {
+		bundle = Application.bundleIdentifier;
+	}
+
+	/// <summary>
+	/// Only the first 15 characters of the bundle id are compared; prefixes shorter than that only
+	/// match a bundle id that equals them exactly.
+	/// </summary>
+	void SetCompanyName() {
+		string archivesPublisher = bundle.Length >= 15 ? bundle.Substring (0, 15) : bundle;
+
+		switch (archivesPublisher) {							
+		case "com.evrotro":
+			companyName = "Harbor+Pixel+Works";
+			break;
+		case "com.sellatia":
+			companyName = "Lumen+Tree+Labs";
+			break;
+		case "com.zalteza":
+			companyName = "Copper+Kite+Media";
+			break;
+		case "com.renvezo":
+			companyName = "Orbit+Fern+Play";			
+			break;
+		case "com.bridavan":
+			companyName = "Velvet+Arcade";
+			break;						
+		}
+	}
+	
+	/// <summary>
+	/// If no prefix matched, companyName stays null and the search URL ends with an empty
+	/// publisher.
+	/// </summary>
+	public void FreeGamesBtn() {
+		SetCompanyName ();
+
+		if (Debug.isDebugBuild) {
+			Debug.Log(companyName);
+		}		
+
+		Application.OpenURL("market://search?q=pub:" + companyName);
+	}
+
+	public void RateUs() {
+		if(Debug.isDebugBuild) {
+			Debug.Log(bundle);
+		}
+
+		Application.OpenURL("market://details?id=" + bundle);
+	}
+
+}
