@@ -62,11 +62,12 @@ public class GameManager : MonoBehaviour
     }
     /// <summary>
     /// Car names are dictionary keys, so two child cars with the same name make Add throw.
+    /// Inactive cars are registered too, so that ShowAllCars can show them again.
     /// </summary>
     void InitCars()
     {
         Cars = new Dictionary<string, CarController>();
-        foreach (var car in CarsParent.GetComponentsInChildren<CarController>())
+        foreach (var car in CarsParent.GetComponentsInChildren<CarController>(true))
         {
             Cars.Add(car.name, car);
             // All cars start inactive; ChooseCar enables only the selected one.
@@ -165,13 +166,15 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// At mission 45 a Menu load is started, but the level still increments and Game is loaded
-    /// afterwards.
+    /// After mission 45, the last, goes to the Menu; otherwise loads Game with the next mission.
     /// </summary>
     public void Resume()
     {
         if (PlayerData.missionLevel == 45)
+        {
             Loading.LoadLevel("Menu");
+            return;
+        }
 
         PlayerData.missionLevel++;
         // HighestLevel advances by one at most per call, and data is saved only when a new highest

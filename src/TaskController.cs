@@ -43,6 +43,7 @@ public class TaskController : MonoBehaviour
 
     public void Init()
     {
+        Parse();
         SetTask(PlayerData.missionLevel);
 
     }

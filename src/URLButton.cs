@@ -9,11 +9,11 @@ public class URLButton : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only the first 15 characters of the bundle id are compared; prefixes shorter than that only
-	/// match a bundle id that equals them exactly.
+	/// Compares the bundle id's publisher part, up to its second dot.
 	/// </summary>
 	void SetCompanyName() {
-		string archivesPublisher = bundle.Length >= 15 ? bundle.Substring (0, 15) : bundle;
+		int secondDot = bundle.IndexOf ('.', bundle.IndexOf ('.') + 1);
+		string archivesPublisher = secondDot >= 0 ? bundle.Substring (0, secondDot) : bundle;
 
 		switch (archivesPublisher) {							
 		case "com.evrotro":

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MainUIController : MonoBehaviour
+{
+    public GameObject HUD;
+
+    public void Init()
+    {
+        HUD.SetActive(true);
+    }
+}

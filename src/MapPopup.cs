@@ -1,0 +1,8 @@
+public class MapPopup : Popup
+{
+    // The map starts closed.
+    public void Init()
+    {
+        Hide();
+    }
+}

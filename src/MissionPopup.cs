@@ -1,0 +1,7 @@
+public class MissionPopup : Popup
+{
+    public void SetMission(string description)
+    {
+        Label.text = description;
+    }
+}
