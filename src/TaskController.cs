@@ -50,8 +50,8 @@ public class TaskController : MonoBehaviour
 
     public void SetTask(int ID)
     {
-        // IDs are 1-based; an ID of 0 passes this check and then indexes -1, which throws.
-        if (ID < 0 || ID - 1 >= Tasks.Count)
+        // IDs are 1-based; an ID with no task leaves the current task as it is.
+        if (ID < 1 || ID - 1 >= Tasks.Count)
         {
             return;
         }

@@ -150,6 +150,9 @@ public class GameTests
         Assert.Equal(45, tasks.Count);
         Assert.Equal("[1] Drive to the farm, mind the mud Farm Timer: False Reward_: 100 ", tasks[0].Info);
         Assert.Equal("[2] Carry logs to the village in time Village Timer: True Reward_: 110 ", tasks[1].Info);
+        var task = Find<TaskController>().CurretTask;
+        Find<TaskController>().SetTask(0);
+        Assert.Same(task, Find<TaskController>().CurretTask);
     }
 
     [Fact]
