@@ -14,9 +14,7 @@ public class AlphaButtonClickMask : MonoBehaviour, ICanvasRaycastFilter
         _image = GetComponent<Image>();
         //check if the current texture was marked as readable
         Texture2D tex = _image.sprite.texture;
-        // Despite its name, this flag is set true when the texture can't be read or is missing,
-        // and that case triggers the error below.
-        bool isReadable = false;
+        bool notReadable = false;
         if (tex != null)
         {
             try
@@ -28,15 +26,15 @@ public class AlphaButtonClickMask : MonoBehaviour, ICanvasRaycastFilter
             catch (UnityException e)
             {
                 Debug.LogError(e.Message);
-                isReadable = true;
+                notReadable = true;
             }
         }
         else
         {
-            isReadable = true;
+            notReadable = true;
         }
         //if it's not readable, the alpha test won't work and we should warn the user
-        if (isReadable)
+        if (notReadable)
         {
             Debug.LogError("This script need an Image with a readbale Texture2D to work.");
         }
