@@ -13,9 +13,9 @@ public class URLButton : MonoBehaviour {
 	/// </summary>
 	void SetCompanyName() {
 		int secondDot = bundle.IndexOf ('.', bundle.IndexOf ('.') + 1);
-		string archivesPublisher = secondDot >= 0 ? bundle.Substring (0, secondDot) : bundle;
+		string publisher = secondDot >= 0 ? bundle.Substring (0, secondDot) : bundle;
 
-		switch (archivesPublisher) {							
+		switch (publisher) {							
 		case "com.evrotro":
 			companyName = "Harbor+Pixel+Works";
 			break;
