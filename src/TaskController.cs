@@ -25,8 +25,7 @@ public class TaskController : MonoBehaviour
         var csv = new CSVTool.CSV();
         csv.Parse(MissionText.text);
 
-        var dsc = csv.FindFirst("Description");
-        var descriptions = csv.GetRowByCell(dsc, true);
+        var descriptions = csv.GetRowByCell(csv.FindFirst("Description"), true);
         var points = csv.GetRowByCell(csv.FindFirst("Target"), true);
         var timers = csv.GetRowByCell(csv.FindFirst("Timer"), true);
         var rewards = csv.GetRowByCell(csv.FindFirst("Reward"), true);
