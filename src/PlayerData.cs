@@ -65,12 +65,12 @@ public class PlayerData
     }
 }
 
+/// <summary>
+/// Serialized container for saved progress and the per-car upgrade levels.
+/// </summary>
 [Serializable]
 public class GameData
 {
-    /// <summary>
-    /// Serialized container for saved progress and the per-car upgrade levels.
-    /// </summary>
     public int                      highestLevel;
     public int                      steeringType;
     public int                      menuSteeringChoose;
